@@ -8,6 +8,9 @@ namespace FacebookChatExport
     /// </summary>
     public class BrowserForm : Form
     {
+        // The user's settings, from pref.xml in the working directory; created on the first start.
+        private readonly Prefs prefs = Prefs.Load(Prefs.FNAME);
+
         public BrowserForm()
         {
             Text = "Facebook Chat Export";
