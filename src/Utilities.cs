@@ -16,9 +16,10 @@ namespace FacebookChatExport
 
         public static bool? CheckUpdates(string addParam)
         {
+            WebClient wb = null;
             try
             {
-                WebClient wb = getWebClient();
+                wb = getWebClient();
                 string res = null;
                 if (String.IsNullOrEmpty(addParam)) res = wb.DownloadString(url_checkversion);
                 else res = wb.DownloadString(url_checkversion + "&r1=" + addParam);
@@ -33,13 +34,12 @@ namespace FacebookChatExport
 
                 if (ver <= 0) return false;
 
-                wb.Dispose();
-
                 // Example: a reply of "1.12" means an update; "1.11" does not.
                 if (ver > 1.11) return true;
                 return false;
             }
             catch (Exception) { return null; }
+            finally { if (wb != null) wb.Dispose(); }
         }
 
 
