@@ -53,7 +53,7 @@ namespace FacebookChatExport
                     return new Prefs();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return new Prefs();
             }
@@ -82,7 +82,7 @@ namespace FacebookChatExport
                     writer.Close();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return false;
             }
