@@ -8,7 +8,7 @@ namespace FacebookChatExport
     class Utilities
     {
         /// <summary>
-        /// The query carries this build's version, and line 153 compares against the same number,
+        /// The query carries this build's version, and CheckUpdates compares against the same number,
         /// so both must change together.
         /// </summary>
         public static string url_checkversion = "http://www.vendor-site.example/currentver.php?v=" + 1.11;
